@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ExitPanel : MonoBehaviour 
+{
+	void OnCancel()
+	{
+		gameObject.SetActive( false );
+	}
+	
+	void OnExit()
+	{
+		Application.Quit();
+	}
+}

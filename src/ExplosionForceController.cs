@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ExplosionForceController : MonoBehaviour {
+
+    public GameObject explosionForceObject;
+
+    void OnCollisionEnter(Collision collision)
+    {
+        Debug.Log("Collision enter");
+        GameObject explosion = (GameObject)Instantiate(explosionForceObject, collision.contacts[0].point, Quaternion.identity);
+    }
+}

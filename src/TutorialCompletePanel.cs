@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TutorialCompletePanel : MonoBehaviour 
+{
+	public void BackToMainScene()
+	{
+		Application.LoadLevel(0);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class WinSound : MonoBehaviour {
+
+	void OnEnable () {
+        audio.Play();
+	}
+}
