@@ -14,11 +14,15 @@ public class SoundController : MonoBehaviour
 	void OnEnable()
 	{
 		RunningPanel.pauseEvent += OnPause;
+		FixedRaceRunningPanel.pauseEvent += OnPause;
+		TutorialRunningPanel.pauseEvent += OnPause;
 	}
 
 	void OnDisable()
 	{
 		RunningPanel.pauseEvent -= OnPause;
+		FixedRaceRunningPanel.pauseEvent -= OnPause;
+		TutorialRunningPanel.pauseEvent -= OnPause;
 	}
 	
 	void OnPause()
