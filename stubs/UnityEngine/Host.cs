@@ -15,7 +15,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-		/// <summary>Runs one frame of dt seconds: Start, FixedUpdate, Update, then coroutines.</summary>
+		/// <summary>Runs one frame of dt seconds: Start, FixedUpdate, Update, then coroutines. A
+		/// behaviour turned on during the frame starts in the next one.</summary>
 		public static void Frame(float dt = 0.02f)
 		{
 			Time.deltaTime = dt * Time.timeScale;
@@ -23,9 +24,9 @@ namespace UnityEngine
 				if (mb.live && !mb.started) { mb.started = true; Call(mb, "Start", null); }
 			if (Time.timeScale > 0f)
 				foreach (MonoBehaviour mb in Live())
-					if (mb.live) Call(mb, "FixedUpdate", null);
+					if (mb.live && mb.started) Call(mb, "FixedUpdate", null);
 			foreach (MonoBehaviour mb in Live())
-				if (mb.live) Call(mb, "Update", null);
+				if (mb.live && mb.started) Call(mb, "Update", null);
 			foreach (MonoBehaviour mb in Live())
 			{
 				foreach (Coroutine c in mb.coroutines.ToArray())

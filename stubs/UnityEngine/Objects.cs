@@ -227,11 +227,11 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, started, live, destroyed;
 		[NonSerialized] internal List<Coroutine> coroutines = new List<Coroutine>();
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Start(routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return Start((IEnumerator)Host.Invoke(this, Host.Find(GetType(), methodName), null), methodName);
+			return Begin((IEnumerator)Host.Invoke(this, Host.Find(GetType(), methodName), null), methodName);
 		}
 
 		public void StopCoroutine(string methodName)
@@ -240,7 +240,7 @@ namespace UnityEngine
 				if (c.methodName == methodName) c.done = true;
 		}
 
-		Coroutine Start(IEnumerator routine, string methodName)
+		Coroutine Begin(IEnumerator routine, string methodName)
 		{
 			if (!gameObject.activeInHierarchy)
 			{
