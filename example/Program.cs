@@ -245,14 +245,20 @@ static class Program
 		return "-";
 	}
 
-	// The host's physics: a trigger box (Default layer) that the bike's body crosses in a frame gets
-	// OnTriggerEnter.
+	// The host's physics: a trigger box (Default layer) on the bike's path, swept from 2 units behind
+	// its last position, gets OnTriggerEnter once.
+	static Collider entered;
+
 	static void SendTriggers(Collider body, ref Vector3 last)
 	{
 		Vector3 move = body.transform.position - last;
 		RaycastHit hit;
-		if (move.magnitude > 1e-4f && Physics.Raycast(new Ray(last, move), out hit, move.magnitude, 1))
-			hit.collider.SendMessage("OnTriggerEnter", body);
+		if (move.magnitude > 1e-4f && Physics.Raycast(new Ray(last - move.normalized * 2f, move), out hit, move.magnitude + 2f, 1)
+			&& hit.collider != entered)
+		{
+			entered = hit.collider;
+			entered.SendMessage("OnTriggerEnter", body);
+		}
 		last = body.transform.position;
 	}
 }
