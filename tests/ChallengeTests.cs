@@ -182,4 +182,27 @@ public class ChallengeTests : RaceScene
 		Assert.Equal("0 3 170", Award(30));
 		Assert.Equal(5, D.GetLevelBestTime(0));
 	}
+
+	// The challenge race's and the tutorial's pause: panel sound muted, resumed through their running panel.
+	[Theory, InlineData(false), InlineData(true)]
+	public void J23_ChallengeAndTutorialPause(bool tutorial)
+	{
+		Bike();
+		UI();
+		Add<TrackController>("track");
+		Fill(Add<TeachPanel>("teach"));
+		GameObject running = ui.m_RunningPanel, paused = ui.m_PausePanel;
+		Component pause = tutorial ? Fill(paused.AddComponent<TutorialPausePanel>()) : Fill(paused.AddComponent<FixedRacePausePanel>());
+		if (tutorial) Fill(running.AddComponent<TutorialRunningPanel>());
+		else Fill(running.AddComponent<FixedRaceRunningPanel>());
+		var sound = ui.gameObject.AddComponent<AudioSource>();
+		ui.gameObject.AddComponent<SoundController>();
+		Ride();
+		Input.keysDown.Add(KeyCode.Escape);
+		Host.Frame();
+		Assert.True(Time.timeScale == 0 && sound.volume == 0 && On(paused));
+		Press(pause, "Resume");
+		Assert.True(Time.timeScale == 1 && sound.volume == 1 && !On(paused));
+		Is(GameState.countdown);
+	}
 }
