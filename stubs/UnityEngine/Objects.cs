@@ -14,12 +14,12 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			GameObject source = (GameObject)original;
 			GameObject copy = Host.Clone(source);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			copy.SetActive(source.activeSelf);
-			return original is GameObject ? copy : (Object)copy.GetComponent(original.GetType());
+			return copy;
 		}
 
 		public static void Destroy(Object obj)
