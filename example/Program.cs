@@ -160,6 +160,7 @@ static class Program
 		follow.follow = true;
 		follow.relativePositionDamping = 5f;
 		UICamera.currentCamera = Add<Camera>("ui camera", scene);
+		UICamera.currentCamera.orthographic = true;
 		SoundManager sound = Add<SoundManager>("sound", scene);
 		sound.coinSound = Add<AudioSource>("coin sound", sound.gameObject);
 		sound.ringSound = Add<AudioSource>("ring sound", sound.gameObject);

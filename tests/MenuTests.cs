@@ -42,34 +42,35 @@ public class MenuTests : SceneTest
 
 	void More() { more = Add<MoreMoneyPanel>("more"); more.dialog = Obj("dialog", more.gameObject); }
 
-	// Models T (box, tag) before the scene camera; unlock buttons U, price 100 x index.
+	// Models T (box, tag) at three depths before the scene camera; unlock buttons U, price 100 x index;
+	// the panel at the orthographic UI camera, as NGUI lays it out.
 	S Choice<T, U, S, C>(string indexField, string labelField) where T : Component where U : Component where S : Component where C : Component
 	{
 		cam3d = Add<Camera>("camera3d");
 		UICamera.currentCamera = Add<Camera>("uicamera");
 		UICamera.currentCamera.transform.position = new Vector3(100, 0, 0);
+		UICamera.currentCamera.orthographic = true;
+		dynamic s = Add<S>("selector"), p = Add<C>("panel", UICamera.currentCamera.gameObject);
 		tags = new Transform[3];
 		labels = new GameObject[3];
 		buttons = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
 			T model = Add<T>("model" + i);
-			model.transform.position = new Vector3(3 * i - 3, 0, 10);
+			model.transform.position = new Vector3(3 * i - 3, 0, 10 + 5 * i);
 			model.gameObject.AddComponent<Collider>();
 			tags[i] = Obj("tag", model.gameObject).transform;
 			tags[i].localPosition = Vector3.up;
-			labels[i] = Obj("label" + i);
+			labels[i] = Obj("label" + i, p.gameObject);
 			typeof(T).GetField(indexField).SetValue(model, i);
-			dynamic u = Add<U>("unlock" + i);
+			dynamic u = Add<U>("unlock" + i, p.gameObject);
 			u.index = i;
 			u.price = 100 * i;
 			buttons[i] = u.gameObject;
 		}
 		More();
-		dynamic s = Add<S>("selector"), p = Add<C>("panel");
 		s.m_SceneCamera = cam3d;
 		s.m_TagPositionTrans = tags;
-		p.transform.position = UICamera.currentCamera.transform.position;
 		typeof(C).GetField(labelField).SetValue(p, labels);
 		p.unlockButtons = buttons;
 		p.unlockPanel = unlockPanel = Obj("confirm");
@@ -242,8 +243,15 @@ public class MenuTests : SceneTest
 		Assert.Equal("50", coins.text);
 		Assert.Equal(new[] { false, true, false }, On(labels));
 		Assert.Equal(new[] { false, false, true }, On(buttons));
-		Assert.Equal(new Vector3(0, 1, 0), labels[1].transform.localPosition);
-		Assert.Equal(new Vector3(3, 1, 0), buttons[2].transform.localPosition);
+		AtTag(labels[1], 1);
+		AtTag(buttons[2], 2);
+	}
+
+	// Widget w shows at tag i's screen point.
+	void AtTag(GameObject w, int i)
+	{
+		Vector3 d = cam3d.WorldToScreenPoint(tags[i].position) - UICamera.currentCamera.WorldToScreenPoint(w.transform.position);
+		Assert.Equal(0, d.x * d.x + d.y * d.y, 2);
 	}
 
 	// Unlock button 2 (price 200) with 250 coins: cancel, then buy.

@@ -6,13 +6,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// A perspective camera over Screen.width x Screen.height.
+	// A perspective camera over Screen.width x Screen.height, or an orthographic one when the host
+	// sets orthographic (orthographicSize: half the view's height in world units), as NGUI's UI
+	// camera is.
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 1f;
 
 		float TanHalf { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f); } }
 		float Aspect { get { return (float)Screen.width / Screen.height; } }
+		// Half the view's height at that depth.
+		float HalfHeight(float depth) { return orthographic ? orthographicSize : TanHalf * depth; }
 
 		public Ray ScreenPointToRay(Vector3 p)
 		{
@@ -23,12 +29,14 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
 			Vector3 l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			return new Vector3((l.x / (l.z * TanHalf * Aspect) + 1f) * Screen.width / 2f, (l.y / (l.z * TanHalf) + 1f) * Screen.height / 2f, l.z);
+			float h = HalfHeight(l.z);
+			return new Vector3((l.x / (h * Aspect) + 1f) * Screen.width / 2f, (l.y / h + 1f) * Screen.height / 2f, l.z);
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
-			Vector3 l = new Vector3((p.x / Screen.width * 2f - 1f) * TanHalf * Aspect * p.z, (p.y / Screen.height * 2f - 1f) * TanHalf * p.z, p.z);
+			float h = HalfHeight(p.z);
+			Vector3 l = new Vector3((p.x / Screen.width * 2f - 1f) * h * Aspect, (p.y / Screen.height * 2f - 1f) * h, p.z);
 			return transform.position + transform.rotation * l;
 		}
 	}

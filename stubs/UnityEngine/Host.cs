@@ -52,9 +52,16 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Live()) Call(mb, message, value);
 		}
 
-		/// <summary>Clears the scene, time, input, saved prefs and the recorded requests.</summary>
+		/// <summary>Unloads the scene as a level load does (each live behaviour gets OnDisable), then
+		/// clears it, time, input, saved prefs and the recorded requests.</summary>
 		public static void Clear()
 		{
+			foreach (GameObject go in objects.ToArray())
+			{
+				bool was = go.activeInHierarchy;
+				go.destroyed = true;
+				Changed(go, was);
+			}
 			objects.Clear();
 			Time.timeScale = 1f;
 			Time.t = Time.rt = 0;
