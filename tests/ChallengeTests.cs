@@ -3,7 +3,7 @@ using Xunit;
 
 public class ChallengeTests : RaceScene
 {
-	// The bike, the camera and tracks (silver under 2 s pays 50) with the spot at z 20.
+	// The bike, the camera and tracks (silver under 2 s pays 50, bronze under 3) with the spot at z 20.
 	FixedRaceSceneManager Tracks()
 	{
 		Bike();
@@ -16,6 +16,7 @@ public class ChallengeTests : RaceScene
 			var tc = t.AddComponent<TrackController>();
 			tc.timeLimitSilver = 2;
 			tc.silverAwardCoin = 50;
+			tc.timeLimitBronze = 3;
 			var spot = Add<PlayerSpotController>("spot", t);
 			spot.transform.position = Vector3.forward * 20;
 			spot.firstSpline = Spline(t, 100);
@@ -94,6 +95,15 @@ public class ChallengeTests : RaceScene
 		Host.Run(3.1f);
 		Is(GameState.running);
 		Assert.NotSame(track, Track());
+		foreach (var (time, shown) in new[] { (2.5f, done.bronzeObj), (9f, done.loseObj) })
+		{
+			TrackController.self.timeElapse = time;
+			Enter(finish);
+			Host.Run(0.06f);
+			Assert.True(On(shown));
+			Press(done, "RunAgain");
+			Host.Run(3.1f);
+		}
 	}
 
 	[Fact]
@@ -183,13 +193,13 @@ public class ChallengeTests : RaceScene
 		Assert.Equal(5, D.GetLevelBestTime(0));
 	}
 
-	// The challenge race's and the tutorial's pause: panel sound muted, resumed through their running panel.
+	// The challenge race's and the tutorial's pause: panel sound muted; RunAgain resumes through
+	// their running panel and reloads the track.
 	[Theory, InlineData(false), InlineData(true)]
 	public void J23_ChallengeAndTutorialPause(bool tutorial)
 	{
-		Bike();
+		Tracks();
 		UI();
-		Add<TrackController>("track");
 		Fill(Add<TeachPanel>("teach"));
 		GameObject running = ui.m_RunningPanel, paused = ui.m_PausePanel;
 		Component pause = tutorial ? Fill(paused.AddComponent<TutorialPausePanel>()) : Fill(paused.AddComponent<FixedRacePausePanel>());
@@ -201,8 +211,11 @@ public class ChallengeTests : RaceScene
 		Input.keysDown.Add(KeyCode.Escape);
 		Host.Frame();
 		Assert.True(Time.timeScale == 0 && sound.volume == 0 && On(paused));
-		Press(pause, "Resume");
+		var track = Track();
+		Press(pause, "RunAgain");
+		Host.Frame();
 		Assert.True(Time.timeScale == 1 && sound.volume == 1 && !On(paused));
+		Assert.NotSame(track, Track());
 		Is(GameState.countdown);
 	}
 }

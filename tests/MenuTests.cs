@@ -410,31 +410,38 @@ public class MenuTests : SceneTest
 		Assert.Equal(0, current());
 	}
 
+	// Neither the menu's list nor the race's plays a locked level.
 	[Fact]
 	public void OnPlay_LockedLevel_DoesNothing()
 	{
 		Menu();
 		MissionItem shut = Mission(1, 200);
+		var inRace = Add<FixedRaceMissionItem>("inRace", assets);
+		inRace.levelIndex = 1;
 		Load();
 		ui.MainToChallenge();
 		shut.OnPlay();
+		inRace.OnPlay();
 		Assert.Equal(0, data.CurrentChallenageLevel);
 		Assert.Equal(0, data.GameMode);
 		Assert.Equal(new[] { true, false }, On(P("m_ChanllengePanel"), P("m_CharacterPanel")));
 		Assert.False(camAnim.isPlaying);
 	}
 
-	// The first launch shows "gamestart" once; a later launch, or the same one again, none.
-	[Theory, InlineData(1, true, 1), InlineData(2, true, 0), InlineData(1, false, 0)]
-	public void GameStartInterstitial_FirstLaunchOnly(int launches, bool openApp, int shown)
+	// A launch makes Data.Self anew, which counts it: the first shows "gamestart" once, the next none.
+	[Fact]
+	public void GameStartInterstitial_FirstLaunchOnly()
 	{
+		FieldInfo self = typeof(Data).GetField("self", BindingFlags.NonPublic | BindingFlags.Static);
 		Menu();
-		data.AppOpenTime = launches;
-		data.isOpenApp = openApp;
+		data.AppOpenTime = 0;
+		self.SetValue(null, null);
 		Load();
 		Host.Frame();
 		ui.QuestAds();
-		Assert.Equal(shown, Adunion4Unity.Instance.interstitialCount);
-		Assert.Equal(shown == 1 ? "gamestart" : null, Adunion4Unity.Instance.lastInterstitial);
+		self.SetValue(null, null);
+		ui.QuestAds();
+		Assert.Equal(1, Adunion4Unity.Instance.interstitialCount);
+		Assert.Equal("gamestart", Adunion4Unity.Instance.lastInterstitial);
 	}
 }

@@ -46,8 +46,11 @@ public class RaceTests : RaceScene
 		slope.transform.rotation = Quaternion.Euler(-10, 0, 0);
 		bike.groundLayerMask = 1 << 11;
 		Ride();
+		Input.touches = new Touch[1];
+		Host.Run(0.5f);
+		Input.touches = new Touch[0];
 		Input.keys.Add(KeyCode.J);
-		Host.Run(1);
+		Host.Run(0.5f);
 		Assert.Equal(10, A.energy, 1);
 		Assert.True(bike.normalSound.pitch > 1.5f && fire.enabled && A.distance > 10 && A.score == A.distance);
 		Assert.Equal(350, bike.motorModel.localEulerAngles.x, 0);
@@ -79,6 +82,10 @@ public class RaceTests : RaceScene
 		Assert.True(Vector3.Distance(new Vector3(50, 3, -2), cam.transform.position) < 0.1f);
 		cam.SendMessage("CountDownOver");
 		Is(GameState.running);
+		// Running, it follows on.
+		bike.transform.position = Vector3.zero;
+		Host.Run(5);
+		Assert.Equal(0, cam.transform.position.x, 1);
 	}
 
 	[Fact]
@@ -106,6 +113,11 @@ public class RaceTests : RaceScene
 		End(r2);
 		Assert.NotSame(r3, map.frontRoad);
 		Assert.True(r1.transform.parent == pool.transform && car.transform.parent == pool.transform);
+		// Handed out again, r1 lays the next road once more.
+		for (int i = 0; i < 9 && map.frontRoad != r1.gameObject; i++) End(map.frontRoad.GetComponent<RoadUtil>());
+		Assert.Same(r1.gameObject, map.frontRoad);
+		End(r1);
+		Assert.NotSame(r1.gameObject, map.frontRoad);
 	}
 
 	[Fact]
@@ -123,11 +135,14 @@ public class RaceTests : RaceScene
 		Input.keys.Add(KeyCode.J);
 		Host.Run(1);
 		Assert.Equal(20, cm.obstacleCarSpeed, 1);
-		Assert.True(a.transform.position.z > p.z + 5);
+		// A car keeps about the shared speed, now 20 to 25.
+		var z = a.transform.position.z;
+		Host.Run(0.5f);
+		Assert.Equal(10, a.transform.position.z - z, 0);
 		Assert.Same(s1.nextSplineController, b.GetComponent<ObstacleController>().m_SplineController);
 		Input.keys.Clear();
 		Host.Run(0.5f);
-		Assert.Equal(15, cm.obstacleCarSpeed, 1);
+		Assert.Equal(20, cm.obstacleCarSpeed, 1);
 	}
 
 	[Fact]
@@ -260,10 +275,10 @@ public class RaceTests : RaceScene
 		A.distance = 56.7f;
 		A.vital = 10;
 		Enter(bike, car);
-		Host.Run(0.06f);
+		Host.Run(6);
 		Assert.True(On(ui.m_FailPanel) && On(fail.resurrectWindow));
 		Eq("123 57 10", fail.scoreLabel.text, fail.distanceLabel.text, fail.resurrectCoinLabel.text);
-		Host.Run(10);
+		Host.Run(4.1f);
 		Assert.True(On(fail.statsWindow) && !On(fail.resurrectWindow));
 		ToMenu(fail);
 		Eq("123 56 56", D.MaxScore, D.MaxDistance, D.TotalDistance);

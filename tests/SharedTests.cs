@@ -39,6 +39,7 @@ public class SharedTests : SceneTest
 		Assert.Equal(0.5f, later.Volumn);
 	}
 
+	// Pivots 0, 12, 24 along x, then 12 along z: Catmull-Rom tangents half the neighbours' gap.
 	[Fact]
 	public void J34_Splines()
 	{
@@ -50,19 +51,20 @@ public class SharedTests : SceneTest
 		for (int i = 0; i < 4; i++)
 		{
 			pivots[i] = Obj("p" + (3 - i), sp.gameObject).transform;
-			pivots[i].position = new Vector3(12 * i, 0, 0);
+			pivots[i].position = new Vector3(Math.Min(12 * i, 24), 0, i / 3 * 12);
 		}
 		sp.mTransforms = new List<Transform>(pivots);
 		sp.m_Length = 36;
 		sp.m_Speed = 12;
 		Load();
 		sp.Setup();
-		Vector3 end = new Vector3(36, 0, 0), half = end / 2;
+		// Halfway between pivots 1 and 2, tangents (12,0,0) and (6,0,6); rotations +x and +z.
+		Vector3 end = new Vector3(24, 0, 12), half = new Vector3(18.75f, 0, -0.75f);
 		Near(Vector3.zero, sp.GetPointByIndex(-5));
 		Near(end, sp.GetPointByIndex(100000));
 		Near(half, sp.GetPoint(0.5f));
 		Near(half, sp.GetPointAtTime(1.5f), 0.2f);
-		Near(Vector3.right, sp.GetQuaternion(0.5f) * Vector3.forward);
+		Near(new Vector3(1, 0, 1).normalized, sp.GetQuaternion(0.5f) * Vector3.forward);
 		// A rider at 120 units/s for 0.1 s steps: 12 units a step, flagged at the last node.
 		NextPoint at = new NextPoint();
 		at = sp.GetNextPoint(at, 0.1f, 120);
@@ -72,19 +74,30 @@ public class SharedTests : SceneTest
 		for (int i = 0; i < 3; i++) at = sp.GetNextPoint(at, 0.1f, 120);
 		Assert.True(at.isLastIndex);
 		Near(end, at.point);
-		// The editor: measure, smooth once to pivots about 10 apart, rename the children.
+		// The editor: measure (the curve swings a little past its pivots' 36), smooth once to
+		// pivots a third of it apart, rename the children.
 		sp.m_Length = 0;
 		sp.m_CalculateLength = sp.doSmooth = true;
 		sp.SendMessage("OnDrawGizmos");
-		Assert.Equal(36f, sp.m_Length, 2);
+		Assert.InRange(sp.m_Length, 36f, 37f);
 		Assert.False(sp.m_CalculateLength || sp.doSmooth);
-		Near(end, sp.pivots[sp.pivots.Count - 1]);
-		for (int i = 1; i < sp.pivots.Count - 1; i++) Assert.Equal(12f, sp.pivots[i].x - sp.pivots[i - 1].x, 1);
+		Assert.Equal(4, sp.pivots.Count);
+		Near(new Vector3(sp.m_Length / 3, 0, 0), sp.pivots[1], 0.01f);
+		Near(end, sp.pivots[3]);
 		sp.SendMessage("RenameChildren");
 		Assert.Equal(new[] { "pivot01", "pivot02", "pivot03", "pivot04" }, Array.ConvertAll(pivots, p => p.name));
 		Transform[] sorted = { pivots[2], pivots[0], pivots[3], pivots[1] };
 		Array.Sort(sorted, new GameObjectNameComparer());
 		Assert.Equal(pivots, sorted);
+		// Closed, a pivot a second: the first tangent spans the joint (half of pivot 1 less pivot 3),
+		// and 4.5 s wraps to 0.5 s.
+		sp.AutoClose = true;
+		sp.m_WrapMode = eWrapMode.LOOP;
+		sp.m_Length = 48;
+		sp.Setup();
+		Vector3 first = new Vector3(3.75f, 0, -0.75f);
+		Near(first, sp.GetPoint(0.125f));
+		Near(first, sp.GetPoint(1.125f));
 	}
 
 	[Fact]
