@@ -57,12 +57,7 @@ namespace UnityEngine
 		public static void Clear()
 		{
 			foreach (GameObject go in objects.ToArray())
-			{
-				bool was = go.activeInHierarchy;
-				go.destroyed = true;
-				Changed(go, was);
-			}
-			objects.Clear();
+				if (go.transform.parent == null) Object.Destroy(go);
 			Time.timeScale = 1f;
 			Time.t = Time.rt = 0;
 			Time.deltaTime = 0f;
