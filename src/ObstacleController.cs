@@ -30,8 +30,8 @@ public class ObstacleController : MonoBehaviour {
         if (other.gameObject.layer == LayerMask.NameToLayer("Player"))
         {
             MotorbikeSimu.self.m_Attribute.score += score;
+            ApplyDead();
         }
-        ApplyDead();
     }
 
 	// Update is called once per frame

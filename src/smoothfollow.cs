@@ -69,11 +69,9 @@ public class smoothfollow : MonoBehaviour
         Vector3 v = target.position;
         var forward = target.forward;
         v = new Vector3(v.x, currentHeight, v.z);
-        // The pull toward the bike comes before the back offset, so on a steady straight the
-        // camera rests distance / (deltaTime*10) behind it: with a 0.02 s step that is 5 ×
-        // distance.
-        v = Vector3.Lerp(tr.position, v, Time.deltaTime * 10);
+        // The camera eases toward the point distance behind the bike.
         v -=  forward * distance;
+        v = Vector3.Lerp(tr.position, v, Time.deltaTime * 10);
         tr.position = v;
         
         targetLookRelativePosition = target.TransformDirection(lookRelativePosition);

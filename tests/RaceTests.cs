@@ -76,7 +76,7 @@ public class RaceTests : RaceScene
 		Host.Run(5);
 		var c = cam.transform.position;
 		Assert.Equal(3, c.y, 1);
-		Assert.Equal(-10, c.z, 1);
+		Assert.Equal(-2, c.z, 1);
 		bike.transform.position = Vector3.right * 50;
 		cam.ResetCamera();
 		Assert.True(Vector3.Distance(new Vector3(50, 3, -2), cam.transform.position) < 0.1f);
@@ -165,6 +165,9 @@ public class RaceTests : RaceScene
 		var sounds = Ui<SoundManager>("sounds");
 		Pool();
 		Ride();
+		// Another car's touch leaves it whole.
+		Enter(side, block.collider);
+		Assert.True(On(car.gameObject));
 		Enter(side);
 		Enter(bike, car.collider);
 		Enter(block);
