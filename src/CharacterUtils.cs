@@ -45,7 +45,7 @@ public class CharacterUtils : MonoBehaviour {
             m_CharacterModels[i].SetActive(i == character);
         }
 
-        m_needTilt = (car == 0) ? true : false;
+        m_needTilt = car == 0;
 
         
     }

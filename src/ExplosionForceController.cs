@@ -7,6 +7,6 @@ public class ExplosionForceController : MonoBehaviour {
     void OnCollisionEnter(Collision collision)
     {
         Debug.Log("Collision enter");
-        GameObject explosion = (GameObject)Instantiate(explosionForceObject, collision.contacts[0].point, Quaternion.identity);
+        Instantiate(explosionForceObject, collision.contacts[0].point, Quaternion.identity);
     }
 }

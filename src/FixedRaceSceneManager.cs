@@ -57,7 +57,7 @@ public class FixedRaceSceneManager : MonoBehaviour {
         
         int level = Data.Self.CurrentChallenageLevel;
         level = Mathf.Clamp(level, 0, levels.Length - 1);
-        currentTrack = (GameObject)Instantiate(levels[level], Vector3.zero, Quaternion.identity) as GameObject;
+        currentTrack = (GameObject)Instantiate(levels[level], Vector3.zero, Quaternion.identity);
         currentTrack.SetActive(true);
     }
 }

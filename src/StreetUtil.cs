@@ -28,7 +28,7 @@ public class StreetUtil : MonoBehaviour {
         Vector3 pos = end.position;
         Quaternion rot = end.rotation;
         foreach (NewRoadInfo info in _infos) {
-            _g = ObjectPool.self.getObject(info.Tag) as GameObject;
+            _g = ObjectPool.self.getObject(info.Tag);
             curRoadUtil = _g.GetComponent<RoadUtil>();
 
             // Rotation goes first, because translateToParentPosition reads m_start's world

@@ -67,10 +67,9 @@ public class smoothfollow : MonoBehaviour
         // heightDamping times deltaTime is the share of the height gap closed each physics step.
         currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
         Vector3 v = target.position;
-        var forward = target.forward;
         v = new Vector3(v.x, currentHeight, v.z);
         // The camera eases toward the point distance behind the bike.
-        v -=  forward * distance;
+        v -= target.forward * distance;
         v = Vector3.Lerp(tr.position, v, Time.deltaTime * 10);
         tr.position = v;
         
