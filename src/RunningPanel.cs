@@ -59,11 +59,11 @@ public class RunningPanel : MonoBehaviour
 		coinScaleTime -= Time.deltaTime;
 	}
 	
-	public void ShowCarObj( bool tag, float x, float flag )
+	public void ShowCarObj( bool show, float x, float side )
 	{
 		Vector3 pos = UICamera.currentCamera.WorldToScreenPoint( carObj.transform.position );
 		
-		if( flag < 0.0f )
+		if( side < 0.0f )
 		{
 			pos.x = Screen.width - x;
 		}
@@ -75,7 +75,7 @@ public class RunningPanel : MonoBehaviour
 		pos.x = Mathf.Clamp( pos.x, 0, Screen.width );
 		carObj.transform.position = UICamera.currentCamera.ScreenToWorldPoint( pos );
 	
-		carObj.SetActive( tag );
+		carObj.SetActive( show );
 	}
 	
 	private float previousTimeScale = 0.0f;

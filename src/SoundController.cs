@@ -27,8 +27,8 @@ public class SoundController : MonoBehaviour
 	
 	void OnPause()
 	{
-		float mut = previousVolumn;
+		float volume = previousVolumn;
 		previousVolumn = audio.volume;
-		audio.volume = mut;
+		audio.volume = volume;
 	}
 }
